@@ -1,0 +1,18 @@
+using System;
+
+namespace Util
+{
+	/// <summary>
+	/// Writes log lines to the console.
+	/// </summary>
+	public class Logger
+	{
+		/// <summary>
+		/// One line: the source, then the formatted message.
+		/// </summary>
+		public void WriteLine(object source, string format, params object[] args)
+		{
+			Console.WriteLine("{0}: {1}", source, String.Format(format, args));
+		}
+	}
+}
