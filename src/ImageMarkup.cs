@@ -1853,10 +1853,8 @@ namespace SystemInfrastructure
 		{
 			float dY = pt1.Y - pt2.Y;
 
-            // This branch catches both a near-zero and any negative dY, not only horizontal
-            // segments. Any point below pt2 is therefore moved horizontally by the distance
-            // instead of along the line.
-            if (dY < 1.0e-7)
+            // A horizontal segment has no finite slope, so the point moves along X.
+            if (Math.Abs(dY) < 1.0e-7)
             {
 				PointF pt3 = new PointF( pt1.X + (pt1.X > pt2.X ? -distance : distance), pt1.Y );
 				return pt3;
@@ -2128,13 +2126,9 @@ namespace SystemInfrastructure
                 // iterate over regions
                 foreach (FlowPatchRegion region in result.CurrentlyReportedFlowPatchRegions)
                 {
-					// Each region box is drawn as a polygon in normalized coordinates. The scaling
-					// transform is left set on the Graphics after the loop.
+					// Each region box is drawn as a polygon in normalized coordinates.
 					PolygonF p = new PolygonF(region.BoundingBox);
                     DrawPolygon(g, size, p, color, width);
-	                System.Drawing.Drawing2D.Matrix transform = new System.Drawing.Drawing2D.Matrix();
-	                transform.Scale(size.Width, size.Height);
-	                g.Transform = transform;
                 }
             }
 
@@ -2176,7 +2170,7 @@ namespace SystemInfrastructure
 		public static bool MarkupBasket(ISession session, Graphics g, BasketDiscriminatorResult result)
 		{
 			System.Drawing.Size size = (System.Drawing.Size)session.ParameterModel.GetParameter(CameraParameterId.ImageSize);
-			MarkupBasket(session, g, size, result, new AreaOfInterest());
+			MarkupBasket(session, g, size, result, null);
 			g.Dispose();
 			return true;
 		}
@@ -2561,14 +2555,7 @@ namespace SystemInfrastructure
 					if (totalBbox== RectangleF.Empty)
 						totalBbox = bbox;
 					else
-					{
-						// X and Y are updated before Width and Height, so the widths are measured
-						// from the new left and top edges.
-						totalBbox.X = Math.Min(bbox.Left, totalBbox.Left);
-						totalBbox.Y = Math.Min(bbox.Top, totalBbox.Top);
-						totalBbox.Width = Math.Max(bbox.Right, totalBbox.Right) - totalBbox.X;
-						totalBbox.Height = Math.Max(bbox.Bottom, totalBbox.Bottom) - totalBbox.Y;
-					}
+						totalBbox = RectangleF.Union(totalBbox, bbox);
 				}
 			}
 
