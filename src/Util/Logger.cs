@@ -8,11 +8,11 @@ namespace Util
 	public class Logger
 	{
 		/// <summary>
-		/// One line: the source, then the formatted message.
+		/// One line: the source's type name, then the formatted message.
 		/// </summary>
 		public void WriteLine(object source, string format, params object[] args)
 		{
-			Console.WriteLine("{0}: {1}", source, String.Format(format, args));
+			Console.WriteLine("{0}: {1}", source.GetType().Name, String.Format(format, args));
 		}
 	}
 }
