@@ -29,10 +29,9 @@ namespace SystemInfrastructure
 			Graphics g = Graphics.FromImage(mask);
 			g.Clear(Color.Black);
 
-			PointF[] points = mPolygon.Points;
-			for (int i = 0; i < points.Length; i++)
-				points[i] = new PointF(points[i].X * width, points[i].Y * height);
-			g.FillPolygon(Brushes.White, points);
+			// scale the normalized points to pixels, as ImageMarkup does for its fills
+			g.ScaleTransform(width, height);
+			g.FillPolygon(Brushes.White, mPolygon.Points);
 
 			g.Dispose();
 			return mask;
