@@ -94,8 +94,9 @@ public class AoiMarkupTests
 {
 	private static AreaOfInterest Area(AoiEventType type)
 	{
-		return new AreaOfInterest(new AreaOfInterestSpecification(new PolygonF(new RectangleF(0.25f, 0.25f, 0.5f, 0.5f))), Frame.Size,
-			type, AoiOverlap.None, TimeSpan.Zero, TimeSpan.Zero, true, GroundplaneFeaturePoint.Footprint, FirstOnly.No);
+		AreaOfInterest area = AreaOfInterestTests.Masked(AoiOverlap.None, true, new RectangleF(0.25f, 0.25f, 0.5f, 0.5f));
+		area.EventType = type;
+		return area;
 	}
 
 	private static readonly PointF[] Points = { new PointF(0.25f, 0.5f), new PointF(0.75f, 0.5f) };
