@@ -586,11 +586,11 @@ namespace SystemInfrastructure
 			// maximum width of histogram and the y coordinate
 			int histogramMaxWidth = (int)Math.Floor(bbox.Width * size.Width);
 			// The histogram bar is placed one pixel below the box. It is pulled up to the last row
-			// only when that position is beyond the image height.
+			// when that position is at or past the image height.
 			int histogramY = (int)Math.Floor(bbox.Bottom * size.Height) + 1;
 
 			// make sure we don't go out of bounds
-			if (size.Height < histogramY)
+			if (size.Height <= histogramY)
 				histogramY = size.Height - 1;
 
 			// use red initially
@@ -727,10 +727,11 @@ namespace SystemInfrastructure
 
 			// see if we need to split the string into multiple lines
 			int height = 1;
-			// Text wider than the whole image is split at each colon. Each piece is drawn one line
-			// lower, spaced by the full text height plus 4 pixels, and every piece but the last
-			// keeps its colon. The return value is the number of pieces.
-			if (textSize.Width > size.Width)
+			// Text wider than the whole image, with a colon before its last character, is split at
+			// each colon. Each piece is drawn one line lower, spaced by the full text height plus 4
+			// pixels, and every piece but the last keeps its colon. The return value is the number
+			// of pieces.
+			if (textSize.Width > size.Width && str.IndexOf(':', 0, str.Length - 1) >= 0)
 			{
 
 				string[] splitResult = str.Split(':');
@@ -743,14 +744,14 @@ namespace SystemInfrastructure
 					Rectangle scaled_rectangle2 =
 							new Rectangle(scaled_rectangle.X, scaled_rectangle.Y + (int)verticalOffset,
 								scaled_rectangle.Width,
-							        scaled_rectangle.Height - (int)verticalOffset);
+							        scaled_rectangle.Height);
 					string s = splitString;
 					if (splitCount < splitResult.Length - 1) s += ":";
 
 
-					// Each piece goes through this same method again, so a piece that is still too
-					// wide is split again, but only if it holds another colon. The inner line
-					// counts are not added to the result.
+					// Each piece goes through this same method again. A piece holds no colon but a
+					// trailing one, so it is drawn as one line even if it is still too wide. The
+					// inner line counts are not added to the result.
 					DrawText(graphics, size, scaled_rectangle2, position, s,
 						fontColor, fontSize, outlineColor, drawOutline);
 
@@ -2395,7 +2396,7 @@ namespace SystemInfrastructure
 			{
 				// markup shortened flowpatch vectors
 				foreach (FlowPatchData data in flowPatchData)
-					DrawArrow(g, size, ComputePointOnLine(data.EndPoint, data.StartPoint, .3f),
+					DrawArrow(g, size, ComputePointOnLine(data.EndPoint, data.StartPoint, .03f),
 						data.EndPoint, color, width);
 			}
 		}

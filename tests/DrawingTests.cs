@@ -45,6 +45,9 @@ public class DrawingTests
 		Assert.True(ImageMarkup.DrawHistogram(b, S, new RectangleF(0.25f, 0.5f, 0.5f, 0.25f),
 			new double[] { 0.5, 0.5, 0, 0, 0, 0 }, new double[] { 0, 0, 0 }, 1));
 		Assert.True(ImageMarkup.DrawHistogram(b, S, new RectangleF(0.25f, 0, 0.5f, 0.25f), new double[] { 1 }, new double[] { 1 }, 1));
+		// a box ending on the last row gets its bar on that row
+		Assert.True(ImageMarkup.DrawHistogram(b, S, new RectangleF(0.25f, 0.5f, 0.5f, 0.499f),
+			new double[] { 1, 0, 0, 0, 0, 0 }, new double[] { 0, 0, 0 }, 1));
 		PolygonF triangle = new PolygonF();
 		triangle.AddPoint(new PointF(0.75f, 0.375f));
 		triangle.AddPoint(new PointF(0.875f, 0.375f));
@@ -57,6 +60,7 @@ public class DrawingTests
 		Assert.True(Frame.Count(b, Color.Red, 157, 14, 157, 34) > 1);
 		Assert.True(Frame.Is(b, 128, 120, Color.Blue) && Frame.Blank(b, 160, 120));
 		Assert.True(Frame.Is(b, 100, 181, Color.Red) && Frame.Is(b, 200, 181, Color.Yellow) && Frame.Blank(b, 250, 181));
+		Assert.True(Frame.Is(b, 100, 239, Color.Red));
 		Assert.Equal(0, Frame.Count(b, Color.Empty, 0, 61, 319, 61));
 		Assert.True(Frame.Is(b, 260, 90, Color.Lime) && Frame.Is(b, 280, 105, Color.Lime) && Frame.Is(b, 260, 105, Color.Lime));
 
@@ -84,5 +88,16 @@ public class DrawingTests
 		Assert.Equal(2, ImageMarkup.DrawText(Graphics.FromImage(split), S, new RectangleF(0, 0, 1, 1), MarkupTextPosition.AboveLeft, wide, Color.White, 8, Color.Black, false));
 		Assert.True(Frame.Count(split, Color.White, 0, 0, 319, 12) > 0);
 		Assert.True(Frame.Count(split, Color.White, 0, 16, 319, 30) > 0);
+
+		// below the box, each piece is one line lower than the one before
+		Bitmap below = Frame.New();
+		ImageMarkup.DrawText(Graphics.FromImage(below), S, new RectangleF(0, 0, 1, 0.25f), MarkupTextPosition.BelowLeft, wide, Color.White, 8, Color.Black, false);
+		Assert.True(Frame.Count(below, Color.White, 0, 40, 319, 59) > 0);
+		Assert.True(Frame.Count(below, Color.White, 0, 64, 319, 80) > 0);
+
+		// too wide with no colon but a trailing one: drawn as one line
+		Bitmap noColon = Frame.New();
+		Assert.Equal(1, ImageMarkup.DrawText(Graphics.FromImage(noColon), S, new RectangleF(0, 0, 1, 1), MarkupTextPosition.AboveLeft, new string('W', 60) + ":", Color.White, 8, Color.Black, false));
+		Assert.Equal(Frame.Count(noColon, Color.White, 0, 0, 319, 239), Frame.Count(noColon, Color.White, 0, 0, 319, 14));
 	}
 }

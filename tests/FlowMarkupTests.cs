@@ -83,7 +83,8 @@ public class PassbackTests
 		ImageMarkup.DrawFlowPatchData(new Session(), Graphics.FromImage(whole), Frame.Size, flow);
 		ImageMarkup.DrawFlowPatchData(new Session().Set(MarkupParameterId.MarkupFlowPatchDrawVector, false), Graphics.FromImage(shortened), Frame.Size, flow);
 		Assert.True(Frame.Is(whole, 50, 120, Color.Lime));
-		Assert.True(Frame.Blank(shortened, 50, 120) && Frame.Is(shortened, 200, 120, Color.Lime));
+		// the shortened vector starts .03 before its end: 0.87 of the width
+		Assert.True(Frame.Blank(shortened, 270, 120) && Frame.Is(shortened, 280, 120, Color.Lime));
 	}
 }
 
