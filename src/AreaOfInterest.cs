@@ -11,6 +11,7 @@ namespace SystemInfrastructure
 	/// Describes an area of interest: either the full frame or a rasterized polygon mask, plus
 	/// event type, overlap mode, timing bounds and ground-plane options.
 	/// </summary>
+	[Serializable]
 	public class AreaOfInterest
 	{		
 		private bool mFullFrameMask;

@@ -79,6 +79,18 @@ public class EventDescriptorTests
 		Assert.Equal(d.Primitives[0].CreationTime, back.Primitives[0].CreationTime);
 		Assert.Equal(AoiEventType.Exit, ((AreaOfInterestDiscriminatorResult)back.DiscriminatorResult).EventType);
 		Assert.Null(back.Markup);
+
+		// a passback-with-basket result carries its masked area along
+		AreaOfInterest area = AreaOfInterestTests.Masked(AoiOverlap.All, true, new RectangleF(0.25f, 0.25f, 0.5f, 0.5f));
+		stream = new MemoryStream();
+		new BinaryFormatter().Serialize(stream, new EventDescriptor(EventID.NewEventID(), null, new ArrayList(),
+			new PassbackWithBasketDiscriminatorResult(BasketTests.Basket(), new PointF(1, 0), new PointF(0, 1), 45, area)));
+		stream.Position = 0;
+		PassbackWithBasketDiscriminatorResult result = (PassbackWithBasketDiscriminatorResult)((EventDescriptor)new BinaryFormatter().Deserialize(stream)).DiscriminatorResult;
+		string error = "";
+		Assert.True(area.Equals(result.AOI, ref error), error);
+		Assert.Equal(Color.White.ToArgb(), result.AOI.Mask.GetPixel(4, 4).ToArgb());
+		Assert.Equal(new Rectangle(40, 40, 80, 60), result.BasketBoundingBox);
 	}
 
 	[Fact]

@@ -90,7 +90,7 @@ public class PassbackTests
 
 public class BasketTests
 {
-	private static ShoppingBasket Basket()
+	internal static ShoppingBasket Basket()
 	{
 		LineSegmentCollection segments = new LineSegmentCollection();
 		segments.Add(new LineSegment(new Point(50, 50), new Point(110, 50)));

@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Drawing;
 
@@ -6,6 +7,7 @@ namespace Util
 	/// <summary>
 	/// A polygon of float points, in the order they were added.
 	/// </summary>
+	[Serializable]
 	public class PolygonF
 	{
 		private ArrayList mPoints = new ArrayList();
