@@ -219,10 +219,15 @@ namespace SystemInfrastructure
 			}
 
 			// The polygons are compared only for masked areas, because full-frame areas have a
-			// null polygon. Both polygons must then be non-null and have matching points in the
-			// same order.
-			if( this.FullFrameMask == false )
+			// null polygon. An area with no polygon, such as one read back from XML, equals only
+			// another with none; otherwise the points must match in the same order.
+			if( this.FullFrameMask == false && this.MaskPolygon != aoi.MaskPolygon )
 			{
+				if( this.MaskPolygon == null || aoi.MaskPolygon == null )
+				{
+					errorString += String.Format( "AreaOfInterest::MaskPolygon" );
+					return false;
+				}
 				if( this.MaskPolygon.Points.Length != aoi.MaskPolygon.Points.Length )
 				{
 					errorString += String.Format( "AreaOfInterest::MaskPolygonLength: {0} != {1}", this.MaskPolygon.Points.Length, aoi.MaskPolygon.Points.Length );
@@ -249,10 +254,10 @@ namespace SystemInfrastructure
 			{
 				sw.Write( "full_frame" );
 			}
-			else
+			else if( mMask != null )
 			{
-				// For masked areas this prints the mask size in pixels, so mMask must not be null
-				// here.
+				// For masked areas this prints the mask size in pixels; an area with no mask prints
+				// nothing here.
 				sw.Write( "AreaOfInterest: [{0},{1}]", mMask.Width, mMask.Height );
 			}
 			

@@ -1555,7 +1555,7 @@ namespace SystemInfrastructure
 			{
 				IPrimitiveProjectionBase primitiveProjection = (IPrimitiveProjectionBase)primitive.GetData(typeof(IPrimitiveProjectionBase));
 
-				if (null != primitiveProjection)
+				if ((null != primitiveProjection) && (null != primitiveProjection.Heads))
 				{
 					foreach (RectangleF head in primitiveProjection.Heads)
 					{

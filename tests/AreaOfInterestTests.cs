@@ -76,7 +76,8 @@ public class AreaOfInterestTests
 		XmlSerializer serializer = new XmlSerializer(typeof(AreaOfInterest));
 		StringWriter writer = new StringWriter();
 		serializer.Serialize(writer, area);
-		AreaOfInterest back = (AreaOfInterest)serializer.Deserialize(new StringReader(writer.ToString()));
+		string xml = writer.ToString();
+		AreaOfInterest back = (AreaOfInterest)serializer.Deserialize(new StringReader(xml));
 
 		Assert.Equal(AoiEventType.Exit, back.EventType);
 		Assert.Equal(AoiOverlap.All, back.Overlap);
@@ -90,6 +91,14 @@ public class AreaOfInterestTests
 
 		writer = new StringWriter();
 		serializer.Serialize(writer, FullFrame(AoiOverlap.None, true));
-		Assert.Null(((AreaOfInterest)serializer.Deserialize(new StringReader(writer.ToString()))).Mask);
+		AreaOfInterest full = (AreaOfInterest)serializer.Deserialize(new StringReader(writer.ToString()));
+		Assert.Null(full.Mask);
+
+		// the polygon is not written, so a read area has none: it equals another without one
+		string error = "";
+		Assert.True(back.Equals((AreaOfInterest)serializer.Deserialize(new StringReader(xml)), ref error));
+		Assert.False(area.Equals(back, ref error));
+		Assert.Equal("AreaOfInterest::MaskPolygon", error);
+		Assert.StartsWith("AreaOfInterest: Mask=, Event=Entry", full.ToString());
 	}
 }

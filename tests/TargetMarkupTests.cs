@@ -87,6 +87,9 @@ public class TargetMarkupTests
 		Assert.True(Frame.Is(b, 184, 139, Color.Red) && Frame.Is(b, 199, 139, Color.Red));
 		Assert.InRange(b.GetPixel(190, 139).A, 100, 160);
 		Assert.True(Frame.Is(b, 20, 30, Color.Yellow));
+
+		data.Heads = null;
+		Assert.True(ImageMarkup.MarkupPrimitive(session, Graphics.FromImage(Frame.New()), p));
 	}
 }
 
