@@ -387,13 +387,12 @@ namespace SystemInfrastructure
 		}
 		
 		/// <summary>
-		/// The sum is computed and halved in integer arithmetic before conversion to float, so a
-		/// half-pixel center is lost. For example, Left 3 and Right 8 give 5, not 5.5.
+		/// The center of the bounding box, to the half pixel. For example, Left 3 and Right 8 give 5.5.
 		/// </summary>
 		public System.Drawing.PointF GetCenter()
 		{
-			float xCenter = (mBoundingBox.Left + mBoundingBox.Right) / 2;
-			float yCenter = (mBoundingBox.Top + mBoundingBox.Bottom) / 2;
+			float xCenter = (mBoundingBox.Left + mBoundingBox.Right) / 2f;
+			float yCenter = (mBoundingBox.Top + mBoundingBox.Bottom) / 2f;
 			return new System.Drawing.PointF( xCenter, yCenter );
 		}
 		

@@ -227,6 +227,7 @@ namespace SystemInfrastructure
 			float scale = (float)session.ParameterModel.GetParameter(MarkupParameterId.MarkupFlowPatchArrowScale);
 
 			DrawFatGradientArrow(g, imageSize, arrowStartPoint, arrowDirection, scale, arrowColor1, arrowColor2 , arrowOutlinePen);
+			arrowOutlinePen.Dispose();
 
 		}
 
@@ -277,6 +278,7 @@ namespace SystemInfrastructure
 
 			//now copy picture 2 in the good position in picture1
 			g.DrawImage(Image2, 0, 0, 320, 240);
+			g.Dispose();
 
 			//returns the CombineImage with the other image
 			return newResizedImage;
@@ -661,6 +663,9 @@ namespace SystemInfrastructure
 			// destroy font brush
 			fontBrush.Dispose();
 
+			// destroy font
+			font.Dispose();
+
 			return true;
 		}
 
@@ -759,6 +764,8 @@ namespace SystemInfrastructure
 				}
 
 				height = splitResult.Length;
+				fontBrush.Dispose();
+				font.Dispose();
 				return height;
 			}
 
@@ -1016,6 +1023,7 @@ namespace SystemInfrastructure
 
 			// fill area of interest with fill brush
 			g.FillPolygon(fillBrush, polygon.Points);
+			fillBrush.Dispose();
 
 			// reset transformation
 			g.Transform = new System.Drawing.Drawing2D.Matrix();
@@ -1059,6 +1067,7 @@ namespace SystemInfrastructure
 					Brush fill_brush = new SolidBrush((Color)session.ParameterModel.GetParameter(
 					    MarkupParameterId.AoiMarkupFillColor));
 					graphics.FillPolygon(fill_brush, (Point[])points.ToArray(typeof(Point)));
+					fill_brush.Dispose();
 
 					// mark that we've marked up the AOI so we don't have to do it again
 					markupDetails.mMarkedUpAOI = true;
@@ -1141,7 +1150,7 @@ namespace SystemInfrastructure
 							float m = (float)(startPoint.X - endPoint.X) / (float)(startPoint.Y - endPoint.Y);
 
 							// Compute the smallDistance.
-							float smallDistance = distance / (m * m + 1);
+							float smallDistance = distance / (float)Math.Sqrt(m * m + 1);
 
 							// Determine the sign of smallDistance
 							// smallDistance will be added to startPoint.Y; therefore, it needs to be set to 
@@ -1524,6 +1533,7 @@ namespace SystemInfrastructure
 
 					// draw mask
 					graphics.DrawImage(markupbitmap, ScaleRectangleF(pmeasured.MeasuredBoundingBox, imagesize.Width, imagesize.Height));
+					markupbitmap.Dispose();
 				}
 
 			}
@@ -2148,6 +2158,7 @@ namespace SystemInfrastructure
 				// The direction arrow is always centered at a fixed normalized point, slightly
 				// above the middle of the image.
 				DrawFatGradientArrow(g, imageSize, new PointF(.5f, .45f), detectDirection, scale, arrow1, arrow2, pen);
+				pen.Dispose();
 			}
 				
 			g.Save();
@@ -2323,6 +2334,7 @@ namespace SystemInfrastructure
 				float scale = (float)session.ParameterModel.GetParameter(MarkupParameterId.MarkupFlowPatchArrowScale);
 
 				DrawFatGradientArrow(g, whatsthissize, pbVectorLocation, actual, scale, arrow1, arrow2, pen);
+				pen.Dispose();
 			}
 
 			// show the projected angle bounds if user chooses to.
@@ -2509,6 +2521,11 @@ namespace SystemInfrastructure
 
 			// draw an outline around	
 			g.DrawPath(outlinePen, arrowPath);
+
+			arrowGradientBrush.Dispose();
+			arrowPath.Dispose();
+			arrowStraightLinePath.Dispose();
+			arrowTransformMatrix.Dispose();
 		}
 
 		public static NormalizedPassbackVector GetFlowpatchCollectionTrend(FlowPatchRegionCollection flowPatchRegions)
