@@ -727,8 +727,8 @@ namespace SystemInfrastructure
 			// create font brush handle
 			SolidBrush fontBrush = new SolidBrush(fontColor);
 			SizeF textSize = graphics.MeasureString(str, font);
-			float mTopEffectiveZone = 0;
-			float mRightEffectiveZone = 0;
+			float topEffectiveZone = 0;
+			float rightEffectiveZone = 0;
 
 			// see if we need to split the string into multiple lines
 			int height = 1;
@@ -785,13 +785,13 @@ namespace SystemInfrastructure
 					// Inside positions center the text vertically in the rectangle. The
 					// effective-zone offsets are always zero here, so they have no effect on the
 					// result.
-					point.Y = scaled_rectangle.Top + (scaled_rectangle.Height - textSize.Height - mTopEffectiveZone) / 2;
+					point.Y = scaled_rectangle.Top + (scaled_rectangle.Height - textSize.Height - topEffectiveZone) / 2;
 					break;
 
 				case MarkupTextPosition.BelowLeft:
 				case MarkupTextPosition.BelowCenter:
 				case MarkupTextPosition.BelowRight:
-					point.Y = scaled_rectangle.Bottom - textSize.Height - mTopEffectiveZone;
+					point.Y = scaled_rectangle.Bottom - textSize.Height - topEffectiveZone;
 					break;
 
 				case MarkupTextPosition.TopLeft:
@@ -800,7 +800,7 @@ namespace SystemInfrastructure
 					// Top positions place the text just above the rectangle, and Below positions
 					// place it inside the rectangle against the bottom edge. Above and Bottom are
 					// the other way round.
-					point.Y = scaled_rectangle.Top - textSize.Height - mTopEffectiveZone;
+					point.Y = scaled_rectangle.Top - textSize.Height - topEffectiveZone;
 					break;
 
 				case MarkupTextPosition.BottomLeft:
@@ -834,7 +834,7 @@ namespace SystemInfrastructure
 				case MarkupTextPosition.BelowCenter:
 				case MarkupTextPosition.BottomCenter:
 				case MarkupTextPosition.TopCenter:
-					point.X = scaled_rectangle.Left + (scaled_rectangle.Width - textSize.Width - mRightEffectiveZone) / 2;
+					point.X = scaled_rectangle.Left + (scaled_rectangle.Width - textSize.Width - rightEffectiveZone) / 2;
 					break;
 
 				case MarkupTextPosition.AboveRight:
@@ -842,7 +842,7 @@ namespace SystemInfrastructure
 				case MarkupTextPosition.BelowRight:
 				case MarkupTextPosition.TopRight:
 				case MarkupTextPosition.BottomRight:
-					point.X = scaled_rectangle.Right - textSize.Width - mRightEffectiveZone;
+					point.X = scaled_rectangle.Right - textSize.Width - rightEffectiveZone;
 					break;
 			}
 			// x coordinate not negative
@@ -1604,13 +1604,13 @@ namespace SystemInfrastructure
 				return false;
 
 			// Now, extract the text we'd like to write, , and retrieve the text attributes.
-			ResourceLoader s = new ResourceLoader(typeof(ImageMarkup));
-			String msg = s.ResolveString(Enum.GetName(typeof(MatchDiscriminatorResult.Match), 
+			ResourceLoader resourceLoader = new ResourceLoader(typeof(ImageMarkup));
+			String msg = resourceLoader.ResolveString(Enum.GetName(typeof(MatchDiscriminatorResult.Match), 
 			    ((MatchDiscriminatorResult) eventDetails).MatchState));
 
-			System.Drawing.Size s2 = (System.Drawing.Size) session.ParameterModel.GetParameter(CameraParameterId.ImageSize);
+			System.Drawing.Size imageSize = (System.Drawing.Size) session.ParameterModel.GetParameter(CameraParameterId.ImageSize);
 
-			ImageMarkup.DrawText(graphics, s2, new RectangleF(0, 0, 1, 1), 
+			ImageMarkup.DrawText(graphics, imageSize, new RectangleF(0, 0, 1, 1), 
 			    (MarkupTextPosition) session.ParameterModel.GetParameter(MarkupParameterId.MatchTextPosition), 
 			    msg.ToLower(),
 			    (Color) session.ParameterModel.GetParameter(MarkupParameterId.MatchTextColor), 
@@ -1740,8 +1740,8 @@ namespace SystemInfrastructure
 				return false;
 
 			// mark up text
-			ResourceLoader s = new ResourceLoader(typeof(ImageMarkup));
-			String msg = s.ResolveString(Enum.GetName(typeof(Shared.GrossChangeEventType), condition.GrossChangeType));
+			ResourceLoader resourceLoader = new ResourceLoader(typeof(ImageMarkup));
+			String msg = resourceLoader.ResolveString(Enum.GetName(typeof(Shared.GrossChangeEventType), condition.GrossChangeType));
 			msg += '\n';
 
 			// Add camera mode
@@ -1750,9 +1750,9 @@ namespace SystemInfrastructure
 			{
 				// A non-empty view id is shown as the home position.
 				if (view.ViewId != System.Guid.Empty)
-					msg += s.ResolveString("IsHome");
+					msg += resourceLoader.ResolveString("IsHome");
 				else
-					msg += s.ResolveString("IsAway");
+					msg += resourceLoader.ResolveString("IsAway");
 			}
 
 			// retrieve image size so image can be marked up
@@ -2203,11 +2203,11 @@ namespace SystemInfrastructure
                 // First, show the bounding box of the given basket.
                 Color boxColor = (Color)session.ParameterModel.GetParameter(MarkupParameterId.MarkupBasketBoundingBoxColor);
                 int boxWidth = session.ParameterModel.GetParameterAsInt(MarkupParameterId.MarkupBasketBoundingBoxPenWidth);
-	            System.Drawing.Size whatsthissize = (System.Drawing.Size) session.ParameterModel.GetParameter(CameraParameterId.ImageSize);
-	            Rectangle temp = basket.BoundingBox;
+	            System.Drawing.Size imageSize = (System.Drawing.Size) session.ParameterModel.GetParameter(CameraParameterId.ImageSize);
+	            Rectangle basketBox = basket.BoundingBox;
 	            // Basket boxes come in pixels and are divided by the image size, because DrawBox
 	            // takes normalized coordinates.
-	            RectangleF bbox = new RectangleF(((float) temp.Left) / whatsthissize.Width, ((float) temp.Top) / whatsthissize.Height, ((float) temp.Width) / whatsthissize.Width, ((float) temp.Height) / whatsthissize.Height);
+	            RectangleF bbox = new RectangleF(((float) basketBox.Left) / imageSize.Width, ((float) basketBox.Top) / imageSize.Height, ((float) basketBox.Width) / imageSize.Width, ((float) basketBox.Height) / imageSize.Height);
                 DrawBox(g, size, bbox, boxColor, boxWidth);
 
                 if (session.ParameterModel.GetParameterAsBool(MarkupParameterId.MarkupBasketLines))
@@ -2220,8 +2220,8 @@ namespace SystemInfrastructure
                     // iterate over line segments
                     foreach (Util.LineSegment lineSegment in basket.LineSegments)
                     {
-	                    PointF spoint = new PointF(((float) lineSegment.StartPoint.X) / whatsthissize.Width, ((float) lineSegment.StartPoint.Y) / whatsthissize.Height);
-	                    PointF epoint = new PointF(((float) lineSegment.EndPoint.X) / whatsthissize.Width, ((float) lineSegment.EndPoint.Y) / whatsthissize.Height);
+	                    PointF spoint = new PointF(((float) lineSegment.StartPoint.X) / imageSize.Width, ((float) lineSegment.StartPoint.Y) / imageSize.Height);
+	                    PointF epoint = new PointF(((float) lineSegment.EndPoint.X) / imageSize.Width, ((float) lineSegment.EndPoint.Y) / imageSize.Height);
 	                    DrawLine(g, size, spoint, epoint, lineColor, lineWidth);
                     }
 
@@ -2239,11 +2239,11 @@ namespace SystemInfrastructure
 						
 						PointF basketCentroid = basket.Centroid;
 
-						double tailX = (basketCentroid.X + offsetX)/whatsthissize.Width;
-						double tailY = (basketCentroid.Y + offsetY)/whatsthissize.Height;
+						double tailX = (basketCentroid.X + offsetX)/imageSize.Width;
+						double tailY = (basketCentroid.Y + offsetY)/imageSize.Height;
 						
-						double headX = (basketCentroid.X - offsetX)/whatsthissize.Width;
-						double headY = (basketCentroid.Y - offsetY)/whatsthissize.Height;
+						double headX = (basketCentroid.X - offsetX)/imageSize.Width;
+						double headY = (basketCentroid.Y - offsetY)/imageSize.Height;
 
 						PointF pointA = new PointF((float)tailX, (float)tailY);
 						PointF pointB = new PointF((float)headX, (float)headY);
@@ -2254,8 +2254,8 @@ namespace SystemInfrastructure
 
                 // now mark up the centroid.
 				PointF centroid = basket.Centroid;
-	            centroid.X = centroid.X / whatsthissize.Width;
-	            centroid.Y = centroid.Y / whatsthissize.Height;
+	            centroid.X = centroid.X / imageSize.Width;
+	            centroid.Y = centroid.Y / imageSize.Height;
 
                 DrawX(g, size, centroid, 5, boxColor, boxWidth);
 
@@ -2301,21 +2301,21 @@ namespace SystemInfrastructure
 
 			if (result == null) return true;
 
-			System.Drawing.Size whatsthissize = (System.Drawing.Size) session.ParameterModel.GetParameter(CameraParameterId.ImageSize);
+			System.Drawing.Size imageSize = (System.Drawing.Size) session.ParameterModel.GetParameter(CameraParameterId.ImageSize);
 
 			// first, mark up the bounding box of the basket.
 
             Color boxColor = (Color)session.ParameterModel.GetParameter(MarkupParameterId.MarkupBasketBoundingBoxColor);
             int boxWidth = session.ParameterModel.GetParameterAsInt(MarkupParameterId.MarkupBasketBoundingBoxPenWidth);
-	        Rectangle temp = result.BasketBoundingBox;
-	        RectangleF bbox = new RectangleF(((float) temp.Left) / whatsthissize.Width, ((float) temp.Top) / whatsthissize.Height, ((float) temp.Width) / whatsthissize.Width, ((float) temp.Height) / whatsthissize.Height);
+	        Rectangle basketBox = result.BasketBoundingBox;
+	        RectangleF bbox = new RectangleF(((float) basketBox.Left) / imageSize.Width, ((float) basketBox.Top) / imageSize.Height, ((float) basketBox.Width) / imageSize.Width, ((float) basketBox.Height) / imageSize.Height);
             DrawBox(g, size, bbox, boxColor, boxWidth);
 
 
 			// now mark up the centroid.
 			PointF centroid = result.Centroid;
-	        centroid.X = centroid.X / whatsthissize.Width;
-	        centroid.Y = centroid.Y / whatsthissize.Height;
+	        centroid.X = centroid.X / imageSize.Width;
+	        centroid.Y = centroid.Y / imageSize.Height;
             DrawCross(g, size, centroid, 5, boxColor, boxWidth);
 
 			// velocity of the basket
@@ -2325,15 +2325,15 @@ namespace SystemInfrastructure
 			if (session.ParameterModel.GetParameterAsBool(MarkupParameterId.MarkupShowNormalizedPassbackVector))
 			{
 				PointF pbVectorLocation = result.Centroid;
-				pbVectorLocation.X = pbVectorLocation.X / whatsthissize.Width;
-				pbVectorLocation.Y = pbVectorLocation.Y / whatsthissize.Height;
+				pbVectorLocation.X = pbVectorLocation.X / imageSize.Width;
+				pbVectorLocation.Y = pbVectorLocation.Y / imageSize.Height;
 				Color arrow1 = (Color) session.ParameterModel.GetParameter(MarkupParameterId.MarkupFlowPatchPatchArrow1Color);
 				Color arrow2 = (Color)session.ParameterModel.GetParameter(MarkupParameterId.MarkupFlowPatchPatchArrow2Color);
 				Pen pen = new Pen((Color)session.ParameterModel.GetParameter(
 					MarkupParameterId.MarkupFlowPatchPatchArrowBorderColor), 0.75f);
 				float scale = (float)session.ParameterModel.GetParameter(MarkupParameterId.MarkupFlowPatchArrowScale);
 
-				DrawFatGradientArrow(g, whatsthissize, pbVectorLocation, actual, scale, arrow1, arrow2, pen);
+				DrawFatGradientArrow(g, imageSize, pbVectorLocation, actual, scale, arrow1, arrow2, pen);
 				pen.Dispose();
 			}
 
@@ -2349,9 +2349,9 @@ namespace SystemInfrastructure
 				// The bound arrows reach half the average of the basket box's width and height, in
 				// pixels. The minus sign on Y turns the math angle into image coordinates, where Y
 				// points down.
-				float EvaulationRadius = (temp.Width + temp.Height) / 4 ;
-				PointF lowPoint = new PointF( (float) ( EvaulationRadius * Math.Cos(lowAngle)), (float) ( -EvaulationRadius * Math.Sin(lowAngle)));
-				PointF highPoint = new PointF( (float) (EvaulationRadius * Math.Cos(highAngle)), (float) ( -EvaulationRadius * Math.Sin(highAngle)));
+				float evaluationRadius = (basketBox.Width + basketBox.Height) / 4 ;
+				PointF lowPoint = new PointF( (float) ( evaluationRadius * Math.Cos(lowAngle)), (float) ( -evaluationRadius * Math.Sin(lowAngle)));
+				PointF highPoint = new PointF( (float) (evaluationRadius * Math.Cos(highAngle)), (float) ( -evaluationRadius * Math.Sin(highAngle)));
 
 				Color passbackArrowColor =(Color)session.ParameterModel.GetParameter(MarkupParameterId.MarkupBasketPassbackNormalizedVectorArrow1Color);
 
@@ -2360,20 +2360,20 @@ namespace SystemInfrastructure
 				// The offsets are added in pixel space before the centroid and tip are divided by
 				// the image size, because DrawArrow takes normalized points.
 				PointF highLoc = PointOperations.Add(where, highPoint);
-				where.X= where.X / whatsthissize.Width;
-				where.Y= where.Y / whatsthissize.Height;
-				highLoc.X= highLoc.X /whatsthissize.Width;
-				highLoc.Y= highLoc.Y /whatsthissize.Height;
+				where.X= where.X / imageSize.Width;
+				where.Y= where.Y / imageSize.Height;
+				highLoc.X= highLoc.X /imageSize.Width;
+				highLoc.Y= highLoc.Y /imageSize.Height;
 
 				DrawArrow(g, size, where, highLoc, passbackArrowColor, boxWidth);
 
 
 				where = result.Centroid;
 				PointF lowLoc = PointOperations.Add(where, lowPoint);
-				where.X= where.X /whatsthissize.Width;
-				where.Y= where.Y/whatsthissize.Height;
-				lowLoc.X= lowLoc.X/whatsthissize.Width;
-				lowLoc.Y= lowLoc.Y /whatsthissize.Height;
+				where.X= where.X /imageSize.Width;
+				where.Y= where.Y/imageSize.Height;
+				lowLoc.X= lowLoc.X/imageSize.Width;
+				lowLoc.Y= lowLoc.Y /imageSize.Height;
 				DrawArrow(g, size, where, lowLoc, passbackArrowColor, boxWidth);
 				
 			}
