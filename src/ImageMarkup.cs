@@ -416,8 +416,7 @@ namespace SystemInfrastructure
 
 			// create and add custom line arrow cap
 			System.Drawing.Drawing2D.AdjustableArrowCap cap = new System.Drawing.Drawing2D.AdjustableArrowCap(5.0f, 5.0f);
-			System.Drawing.Drawing2D.CustomLineCap customCap = cap;
-			pen.CustomEndCap = customCap;
+			pen.CustomEndCap = cap;
 
 			// draw arrow
 			graphics.DrawLine(pen, startPoint, endPoint);
@@ -747,7 +746,7 @@ namespace SystemInfrastructure
 					const int padding = 4;
 					int verticalOffset = splitCount * (int)(textSize.Height + padding);
 					Rectangle scaled_rectangle2 =
-							new Rectangle(scaled_rectangle.X, scaled_rectangle.Y + (int)verticalOffset,
+							new Rectangle(scaled_rectangle.X, scaled_rectangle.Y + verticalOffset,
 								scaled_rectangle.Width,
 							        scaled_rectangle.Height);
 					string s = splitString;
@@ -1147,7 +1146,7 @@ namespace SystemInfrastructure
 							// Note that in image coordinates, increasing Y goes from the top down.
 
 							// Compute the slope
-							float m = (float)(startPoint.X - endPoint.X) / (float)(startPoint.Y - endPoint.Y);
+							float m = (float)(startPoint.X - endPoint.X) / (startPoint.Y - endPoint.Y);
 
 							// Compute the smallDistance.
 							float smallDistance = distance / (float)Math.Sqrt(m * m + 1);
@@ -1796,7 +1795,7 @@ namespace SystemInfrastructure
 			{
 				for (int i = 0; i < imagesize.Height; i++)
 				{
-					float row = (float)i / (float)imagesize.Height;
+					float row = (float)i / imagesize.Height;
 					// Each image row (or column) is mapped to the nearest mask coordinate, clamped
 					// to the last index. For example, 10 mask values on a 480-row image give row
 					// 240 the index round(10*0.5) = 5.
@@ -1806,21 +1805,21 @@ namespace SystemInfrastructure
 				// Two corner points on the chosen image edge close the polygon, one pixel short of
 				// the far edge, so the filled region lies between the mask boundary and that edge.
 				float col = 
-				    (foregroundMask.ImageEdge == ImageEdge.Left ? 0 : ((float)imagesize.Width-1) / (float)imagesize.Width);
-				polygon.AddPoint(new PointF(col, (float)(imagesize.Height-1) / (float)imagesize.Height));
+				    (foregroundMask.ImageEdge == ImageEdge.Left ? 0 : ((float)imagesize.Width-1) / imagesize.Width);
+				polygon.AddPoint(new PointF(col, (float)(imagesize.Height-1) / imagesize.Height));
 				polygon.AddPoint(new PointF(col, 0));
 			}
 			else
 			{
 				for (int i = 0; i < imagesize.Width; i++)
 				{
-					float col = (float)i / (float)imagesize.Width;
+					float col = (float)i / imagesize.Width;
 					int edge = Math.Min(foregroundMask.MaskCoordinates.Length - 1, (int)Math.Round(foregroundMask.MaskCoordinates.Length * col));
 					polygon.AddPoint(new PointF(col, foregroundMask.MaskCoordinates[edge]));				
 				}
 				float row = 
-				    (foregroundMask.ImageEdge == ImageEdge.Top ? 0 : ((float)imagesize.Height-1) / (float)imagesize.Height);
-				polygon.AddPoint(new PointF((float)(imagesize.Width-1) / (float)imagesize.Width, row));
+				    (foregroundMask.ImageEdge == ImageEdge.Top ? 0 : ((float)imagesize.Height-1) / imagesize.Height);
+				polygon.AddPoint(new PointF((float)(imagesize.Width-1) / imagesize.Width, row));
 				polygon.AddPoint(new PointF(0, row));
 			}
 
@@ -1867,8 +1866,7 @@ namespace SystemInfrastructure
             // A horizontal segment has no finite slope, so the point moves along X.
             if (Math.Abs(dY) < 1.0e-7)
             {
-				PointF pt3 = new PointF( pt1.X + (pt1.X > pt2.X ? -distance : distance), pt1.Y );
-				return pt3;
+				return new PointF( pt1.X + (pt1.X > pt2.X ? -distance : distance), pt1.Y );
 			}
 
 			// slope - inverted and negated because 
@@ -1880,8 +1878,7 @@ namespace SystemInfrastructure
 			y = (dY > 0) ? pt1.Y - smallervalue : pt1.Y + smallervalue;
 			x=pt1.X - slope*(pt1.Y-y);
 
-			PointF pt4 = new PointF( x , y);
-			return pt4;
+			return new PointF( x , y);
 		}
 
 		/// <summary>
@@ -1909,24 +1906,21 @@ namespace SystemInfrastructure
 					// iterate over motion block data
 					foreach (MotionBlockData data in motionBlock.MotionBlocks)
 					{
-						PointF point = data.Coordinate;
-						Point point2 = ScalePointF(point, size);
-						System.Drawing.Size size2 = new System.Drawing.Size(8, 8);
-						Rectangle rect1 = new Rectangle(point2, size2);
+						Rectangle block = new Rectangle(ScalePointF(data.Coordinate, size), new System.Drawing.Size(8, 8));
 
 						// check for motion data
 						if (data.Flag == MotionBlockFlag.Active)
 						{
 							// paint the motion blocks
 							SolidBrush brush = new SolidBrush(colorMotion);
-							g.FillRectangle(brush, rect1);
+							g.FillRectangle(brush, block);
 							brush.Dispose();
 						}
 						else
 						{
 							// paint the stationary blocks
 							SolidBrush brush = new SolidBrush(colorStatic);
-							g.FillRectangle(brush, rect1);
+							g.FillRectangle(brush, block);
 							brush.Dispose();
 						}
 					}
@@ -2508,8 +2502,8 @@ namespace SystemInfrastructure
 
 			// set up the gradient brush using the (transformed) straight line path
 			// with the arrow HEAD at color2 and the arrow TAIL at color1
-			System.Drawing.Drawing2D.LinearGradientBrush arrowGradientBrush = new System.Drawing.Drawing2D.LinearGradientBrush((PointF)arrowStraightLinePath.PathPoints.GetValue(0), 
-				(PointF)arrowStraightLinePath.PathPoints.GetValue(1),
+			System.Drawing.Drawing2D.LinearGradientBrush arrowGradientBrush = new System.Drawing.Drawing2D.LinearGradientBrush(arrowStraightLinePath.PathPoints[0], 
+				arrowStraightLinePath.PathPoints[1],
 				color1,
 				color2);
 
@@ -2530,8 +2524,6 @@ namespace SystemInfrastructure
 
 		public static NormalizedPassbackVector GetFlowpatchCollectionTrend(FlowPatchRegionCollection flowPatchRegions)
 		{
-			NormalizedPassbackVector trend;
-			
 			float x = 0;
 			float y = 0;
 			foreach (FlowPatchRegion region in flowPatchRegions)
@@ -2545,9 +2537,7 @@ namespace SystemInfrastructure
 				}
 			}
 
-			trend = new NormalizedPassbackVector(x, y);
-
-			return trend;
+			return new NormalizedPassbackVector(x, y);
 		}
 
 		public static RectangleF GetFlowpatchBoundingBox(FlowPatchRegionCollection flowPatchRegions)
