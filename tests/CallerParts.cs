@@ -74,7 +74,7 @@ public static class Frame
 {
 	public static readonly Size Size = new Size(320, 240);
 
-	public static Bitmap New() { return new Bitmap(320, 240); }
+	public static Bitmap New() { return new Bitmap(Size.Width, Size.Height); }
 
 	/// <summary>Pixels in the inclusive window that are drawn and near the colour; Color.Empty: any drawn pixel.</summary>
 	public static int Count(Bitmap b, Color c, int x0, int y0, int x1, int y1)

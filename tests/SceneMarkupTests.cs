@@ -69,7 +69,7 @@ public class SceneMarkupTests
 		data.ViewId = Guid.Empty;
 		ImageMarkup.MarkupGrossChange(session, Graphics.FromImage(away), With(data, typeof(IPrimitiveEnvironment), typeof(IPrimitiveView)), null);
 		int homeWidth = 0, awayWidth = 0;
-		for (int x = 0; x < 320; x++)
+		for (int x = 0; x < Frame.Size.Width; x++)
 		{
 			if (Frame.Count(home, Color.White, x, 16, x, 40) > 0) homeWidth = x;
 			if (Frame.Count(away, Color.White, x, 16, x, 40) > 0) awayWidth = x;
